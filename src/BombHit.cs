@@ -143,7 +143,7 @@ public class BombHit: MonoBehaviour {
                         Screen.width*0.14f,
                         Screen.height* 0.08f),
                         string.Empty, rateStyle))
-            Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_APP_ID&hl=en");
+            Application.OpenURL("https://play.google.com/store/apps/details?id=com.zenvetro.bottlebash&hl=en");
         if (GUI.Button(new Rect(Screen.width * 0.8f,
                          Screen.height * 0.8f,
                          Screen.width * 0.14f,
