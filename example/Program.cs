@@ -11,6 +11,7 @@ if (File.Exists(prefsFile))
 	PlayerPrefs.Load(prefsFile);
 Host.Report = Console.WriteLine;
 Host.Load(args.Length > 0 ? args[0] : "Startup");
+Host.Step();
 string line;
 while (!Host.quit && (line = Console.ReadLine()) != null)
 {
