@@ -217,7 +217,6 @@ public class GameTests
 		Assert.Contains("sound explosion", log);
 		Host.Wait(1.1f);
 		Assert.Contains("load BombHit", log);
-		Host.Step();
 		Click("retry");
 		Assert.Equal(40, Pref("Score"));
 		Assert.Contains("load main", log);
