@@ -158,6 +158,7 @@ public class BottleGame : MonoBehaviour {
 	}
 	public void pauseGame ()
 	{
+		if (ispause == false)
 			pauseTime = Time.realtimeSinceStartup;
 		Time.timeScale = 0;
 		 ispause = true;

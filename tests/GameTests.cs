@@ -246,6 +246,7 @@ public class GameTests
 		Host.Wait(5);
 		Host.Key(KeyCode.Escape);
 		Host.Wait(10);
+		Host.Key(KeyCode.Escape);
 		Click("resume");
 		Host.Wait(0.5f);
 		Assert.Equal("Time : 54", Text("TimeText"));
