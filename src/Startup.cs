@@ -88,10 +88,9 @@ public class Startup : MonoBehaviour {
 					{
 						PlayerPrefs.SetInt("isBonus",1);					
 					}
-					// The name says tile, but this is the new target: level 3 with levelEndScore
-					// 45 gives 60 + 45 = 105.
-					int tileValue = (20 * level) + levelEndScore;
-					PlayerPrefs.SetInt("Target",tileValue);
+					// Level 3 with levelEndScore 45 gives 60 + 45 = 105.
+					int newTarget = (incFactor * level) + levelEndScore;
+					PlayerPrefs.SetInt("Target",newTarget);
 					PlayerPrefs.SetInt("Score",levelEndScore);
 					Application.LoadLevel("Main");
 				}
