@@ -215,8 +215,8 @@ public class BottleGame : MonoBehaviour {
 	
 	public void CreateShield (){
 		int bottleNo = Random.Range (0, maxBottle);
-		Vector3 plousePos = BottlePlane [bottleNo].transform.position;
-		Instantiate (shield, plousePos, Quaternion.Euler(0, 180, 180));
+		Vector3 shieldPos = BottlePlane [bottleNo].transform.position;
+		Instantiate (shield, shieldPos, Quaternion.Euler(0, 180, 180));
 	}
 	public void CreateBomb (){
 		int bottleNo = Random.Range (0, maxBottle);
@@ -234,7 +234,6 @@ public class BottleGame : MonoBehaviour {
 		BrokeAnimation.renderer.material = BrokenBottelsAnimation [BootlePattern [pos]] ;
 		HitCount += 1;
 		Instantiate (BrokeAnimation, BottlePlane [pos].transform.position, Quaternion.identity);
-		Vector3 ViewportPoint = Camera.main.WorldToViewportPoint (BottlePlane [pos].transform.position);
 		// In a bonus stage, each broken bottle respawns after half a second. HitCount is never
 		// reset there, so the full-row refresh in Update does not run.
 		if (isBonus == true) {
