@@ -126,7 +126,6 @@ public class BombHit: MonoBehaviour {
         {
 
             int level = PlayerPrefs.GetInt("Level", 1);
-            int levelEndScore = PlayerPrefs.GetInt("LevelEndScore", 0);
             int target = PlayerPrefs.GetInt("Target", 0);
 
             // DeleteAll wipes every saved key, so the values to keep are read first and written
