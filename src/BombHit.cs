@@ -14,7 +14,7 @@ public class BombHit: MonoBehaviour {
     public GUIStyle quitStyle ;
     public GUIStyle newgameStyle ;
     public GUIStyle moreStyle ;
-    private int thighScore ;
+    private int highScore ;
     
     public Texture2D scoreBackground;
 
@@ -34,7 +34,7 @@ public class BombHit: MonoBehaviour {
         lastLevelScore = PlayerPrefs.GetInt("LevelEndScore", 0);
         level =PlayerPrefs.GetInt("Level", 1);
         target = PlayerPrefs.GetInt("Target", 0);
-        thighScore = PlayerPrefs.GetInt("HighScore", 0);
+        highScore = PlayerPrefs.GetInt("HighScore", 0);
     }
     public Texture2D gameover;
     private int level;
@@ -133,7 +133,7 @@ public class BombHit: MonoBehaviour {
             PlayerPrefs.DeleteAll();
             PlayerPrefs.SetInt("Level", level);
             PlayerPrefs.SetInt("LevelEndScore", lastLevelScore);
-            PlayerPrefs.SetInt("HighScore", thighScore);
+            PlayerPrefs.SetInt("HighScore", highScore);
             PlayerPrefs.SetInt("Target", target);
             Application.LoadLevel("Startup");
         }

@@ -22,7 +22,7 @@ public class Levels : MonoBehaviour
 	public GUIStyle nextStyle;
 	public GUIStyle rateStyle;
 	public GUIStyle shareStyle;
-	private int thighScore;
+	private int highScore;
 	private int buttonHeight;
 	private int buttonWidth;
 	private int target = 0;
@@ -80,7 +80,7 @@ public class Levels : MonoBehaviour
 			PlayerPrefs.SetInt("isBonus", 1);
 
 
-		thighScore = PlayerPrefs.GetInt("HighScore", 0);
+		highScore = PlayerPrefs.GetInt("HighScore", 0);
 
 		buttonHeight = Screen.height / 12;
 		buttonWidth = (int)(buttonHeight * 3.54f);
@@ -150,7 +150,7 @@ public class Levels : MonoBehaviour
 				// high score, stage and end score are written back.
 				PlayerPrefs.DeleteAll();
 				Application.LoadLevel("Startup");
-				PlayerPrefs.SetInt("HighScore", thighScore);
+				PlayerPrefs.SetInt("HighScore", highScore);
 				PlayerPrefs.SetInt("Level", level);
 				PlayerPrefs.SetInt("LevelEndScore", score);
 			}
@@ -194,7 +194,7 @@ public class Levels : MonoBehaviour
 				// This is the same wipe as on the clear screen. Score is not written back, so the
 				// next run reads 0.
 				PlayerPrefs.DeleteAll();
-				PlayerPrefs.SetInt("HighScore", thighScore);
+				PlayerPrefs.SetInt("HighScore", highScore);
 				Application.LoadLevel("Startup");
 				PlayerPrefs.SetInt("Level", level);
 				PlayerPrefs.SetInt("LevelEndScore", score);

@@ -19,7 +19,7 @@ public class Startup : MonoBehaviour {
 	public int bonusLevelInterval;
 	
 	private int levelEndScore;
-	private int thighScore;
+	private int highScore;
 	private int buttonHeight;
 	private int buttonWidth;
 	private int incFactor = 20;
@@ -29,7 +29,7 @@ public class Startup : MonoBehaviour {
 	
 	// Use this for initialization
 	public void Start () {
-		thighScore = PlayerPrefs.GetInt("HighScore",0);
+		highScore = PlayerPrefs.GetInt("HighScore",0);
 		buttonHeight = 40;
 		buttonWidth = 140;
 		// A missing key gives level 1; the other saved values default to 0.
@@ -49,7 +49,7 @@ public class Startup : MonoBehaviour {
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetInt("Level",level);
 			PlayerPrefs.SetInt("LevelEndScore",levelEndScore);
-			PlayerPrefs.SetInt("HighScore",thighScore);
+			PlayerPrefs.SetInt("HighScore",highScore);
 			PlayerPrefs.SetInt("Target",target);
 			Application.Quit();
 		}
@@ -99,7 +99,7 @@ public class Startup : MonoBehaviour {
 					PlayerPrefs.DeleteAll();
 					PlayerPrefs.SetInt("Level",level);
 					PlayerPrefs.SetInt("LevelEndScore",levelEndScore);
-					PlayerPrefs.SetInt("HighScore",thighScore);
+					PlayerPrefs.SetInt("HighScore",highScore);
 					PlayerPrefs.SetInt("Target",target);
 					Application.Quit();
 				}
